@@ -395,10 +395,9 @@ namespace UnityEngine {
 			foreach(Renderer look in All<Renderer>()) {
 				names.Add(look.gameObject.name);
 			}
-			foreach(string name in names) {
-				string count = name + " x" + names.FindAll(other => other == name).Count;
-				if(!counts.Contains(count)) {
-					counts.Add(count);
+			for(int i = 0; i < names.Count; i++) {
+				if(names.IndexOf(names[i]) == i) {
+					counts.Add(names[i] + " x" + names.FindAll(other => other == names[i]).Count);
 				}
 			}
 			if(counts.Count > 0) {
