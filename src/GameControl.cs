@@ -21,8 +21,7 @@ public class GameControl : MonoBehaviour {
 	private GameObject rootPlacer;
 	
 	/// <summary>
-	/// Setter keeps one Villager(Clone) object per villager; negative values clamp to zero without
-	/// removing any objects.
+	/// Setter keeps one Villager(Clone) object per villager; negative values clamp to zero.
 	/// </summary>
 	public int Villagers {
 		get {
@@ -47,7 +46,7 @@ public class GameControl : MonoBehaviour {
 				// Assigned after spawning, so makeStuff sees the old count during the loop.
 				myVillagers = value;
 			} else {
-				myVillagers = 0;
+				Villagers = 0;
 			}
 		}
 	}
@@ -75,7 +74,7 @@ public class GameControl : MonoBehaviour {
 				}
 				myHouses = value;
 			} else {
-				myHouses = 0;
+				Houses = 0;
 			}
 		}
 	}
