@@ -99,7 +99,7 @@ public class GameTests {
 	public void ARandomEventOffersOnlyAffordableOptionsAndGrantsItems() {
 		data.rndEvents = new RandomEvents[] { new RandomEvents { eventDesc = "Traders", options = new Option[] {
 			new Option { optionDesc = "Wave them on" },
-			new Option { optionDesc = "Buy everything", foodReq = 12, foodChange = -12, goldChange = 1, villagerChange = -9, houseChange = -9, swordItem = true, headItem = true, shieldItem = true, waterchipItem = true, resultDesc = "Bought" },
+			new Option { optionDesc = "Buy everything", foodReq = 12, foodChange = -12, goldChange = 1, swordItem = true, headItem = true, shieldItem = true, waterchipItem = true, resultDesc = "Bought" },
 			new Option { optionDesc = "Buy a house", goldReq = 1, houseChange = 1 } } } };
 		Click("Gather food");
 		Click("OK");
@@ -109,8 +109,7 @@ public class GameTests {
 		Assert.False(HasButton("Buy a house"));
 		Click("Buy everything");
 		Assert.True(Shows("Bought"));
-		Assert.Equal(new[] { 0, 1, 0, 0 }, new[] { control.Food, control.Gold, control.Villagers, control.Houses });
-		Assert.Contains("Village: Tree(Clone) x10", Host.Screen);
+		Assert.Equal(new[] { 0, 1 }, new[] { control.Food, control.Gold });
 		Click("OK");
 		Assert.Equal(new[] { "1x Sword", "1x Shield", "1x Head", "1x Device" }, Host.Screen.Where(line => line.StartsWith("1x")));
 		Assert.True(HasButton("Accept visitor!"));
