@@ -37,9 +37,9 @@ public class VillageCharacter : MonoBehaviour {
         transform.LookAt(cam);
         // After each interval, every frame has a 30% chance to push, so hops come at uneven times.
         if(Time.time >= timer && Random.value > 0.7f) {
-        	Vector3 directon = new Vector3(Random.Range(-1.0f,1.0f), 0, Random.Range(-1.0f, 1.0f));
-        	directon.Normalize();
-        	rigidbody.AddForce(directon*Random.Range(500,5000));
+        	Vector3 direction = new Vector3(Random.Range(-1.0f,1.0f), 0, Random.Range(-1.0f, 1.0f));
+        	direction.Normalize();
+        	rigidbody.AddForce(direction*Random.Range(500,5000));
 			timer = Time.time+interval;
         }
         if(rigidbody.velocity.magnitude > 2) {
