@@ -91,7 +91,7 @@ public class EventHandler : MonoBehaviour {
 	public void getRandomEvent() {
 		// Random.Range with ints excludes the upper bound, so any index is valid; an empty array
 		// would throw.
-		rndEventNum = Random.Range(0,eventDataScript.rndEvents.Length);	// swoop wide array or data
+		rndEventNum = Random.Range(0,eventDataScript.rndEvents.Length);
 		eventText = eventDataScript.rndEvents[rndEventNum].eventDesc;
 		processingRandomEvent = true;
 	}
@@ -99,7 +99,7 @@ public class EventHandler : MonoBehaviour {
 	public void processQuest() {
 		// Reuses rndEventNum, which is safe only because quest and random events are never
 		// processed at the same time.
-		rndEventNum = Random.Range(0,eventDataScript.questEvents.Length);	// swoop wide array or data
+		rndEventNum = Random.Range(0,eventDataScript.questEvents.Length);
 		Debug.Log("eventNum: "+rndEventNum);
 		Debug.Log(eventDataScript.questEvents[rndEventNum].eventDesc);
 		eventText = eventDataScript.questEvents[rndEventNum].eventDesc;
@@ -121,7 +121,7 @@ public class EventHandler : MonoBehaviour {
 			gameOver = true;
 		} else {
 			if(action == "food") {
-				int eventNum = Random.Range(0,eventDataScript.foodEvents.Length);	// swoop wide array or data
+				int eventNum = Random.Range(0,eventDataScript.foodEvents.Length);
 				eventText = eventDataScript.foodEvents[eventNum].eventDesc;
 				gameControlScript.Food += eventDataScript.foodEvents[eventNum].foodChange;
 				gameControlScript.Villagers += eventDataScript.foodEvents[eventNum].villagerChange;
@@ -129,7 +129,7 @@ public class EventHandler : MonoBehaviour {
 				gameControlScript.Gold += eventDataScript.foodEvents[eventNum].goldChange;
 			} else {
 				if(action == "build") {
-					int eventNum = Random.Range(0,eventDataScript.buildEvents.Length);	// swoop wide array or data
+					int eventNum = Random.Range(0,eventDataScript.buildEvents.Length);
 					eventText = eventDataScript.buildEvents[eventNum].eventDesc;
 					gameControlScript.Food += eventDataScript.buildEvents[eventNum].foodChange;
 					gameControlScript.Villagers += eventDataScript.buildEvents[eventNum].villagerChange;
@@ -142,7 +142,7 @@ public class EventHandler : MonoBehaviour {
 						if(gameControlScript.Villagers == 1) {
 							eventText = "Your lone villager tries to fornicate as best he can, but to no avail.";
 						} else {
-							int eventNum = Random.Range(0,eventDataScript.fornicateEvents.Length);	// swoop wide array or data
+							int eventNum = Random.Range(0,eventDataScript.fornicateEvents.Length);
 							eventText = eventDataScript.fornicateEvents[eventNum].eventDesc;
 							gameControlScript.Food += eventDataScript.fornicateEvents[eventNum].foodChange;
 							gameControlScript.Villagers += eventDataScript.fornicateEvents[eventNum].villagerChange;
