@@ -66,19 +66,19 @@ public class EventHandler : MonoBehaviour {
 			// house, 0.3 up to 2 per house, none beyond. Example: 2 houses, 5 villagers gives
 			// floor(1.5)=1 gold.
 			if(gameControlScript.Houses >= gameControlScript.Villagers) {
-				int changing = Mathf.FloorToInt((float)gameControlScript.Villagers);		
-				eventText = eventText+"\nYour villagers pays a tribute of "+changing.ToString()+" gold before retreating to their spacious homes.";
-				gameControlScript.Gold += changing;
+				int tribute = Mathf.FloorToInt(gameControlScript.Villagers);		
+				eventText = eventText+"\nYour villagers pays a tribute of "+tribute.ToString()+" gold before retreating to their spacious homes.";
+				gameControlScript.Gold += tribute;
 			} else {
 				if(gameControlScript.Houses*1.5 >= gameControlScript.Villagers) {
-					int changing = Mathf.FloorToInt(gameControlScript.Villagers*.6f);		
-					eventText = eventText+"\nYour villagers pays a tribute of "+changing.ToString()+" gold before retreating to their homes.";
-					gameControlScript.Gold += changing;
+					int tribute = Mathf.FloorToInt(gameControlScript.Villagers*.6f);		
+					eventText = eventText+"\nYour villagers pays a tribute of "+tribute.ToString()+" gold before retreating to their homes.";
+					gameControlScript.Gold += tribute;
 				} else {
 					if(gameControlScript.Houses*2 >= gameControlScript.Villagers) {
-						int changing = Mathf.FloorToInt(gameControlScript.Villagers*.3f);		
-						eventText = eventText+"\nYour villagers pays tribute of "+changing.ToString()+" gold before retreating to their crowded quarters.";
-						gameControlScript.Gold += changing;	
+						int tribute = Mathf.FloorToInt(gameControlScript.Villagers*.3f);		
+						eventText = eventText+"\nYour villagers pays tribute of "+tribute.ToString()+" gold before retreating to their crowded quarters.";
+						gameControlScript.Gold += tribute;	
 					} else {
 						eventText = eventText+"\nAfter eating, your villagers forget to pay any tribute and are more worried about where they will sleep tonight";	
 					}
